@@ -10,7 +10,7 @@ public class ColorSetter : MonoBehaviour
     public Outline targetOutline;
     void Start()
     {
-        string path = Path.Combine(Application.streamingAssetsPath, "Clock/Config.json");
+        string path = Path.Combine(Application.streamingAssetsPath, "clock/Config.json");
         string json = File.ReadAllText(path);
         ColorData config = JsonUtility.FromJson<ColorData>(json);
 
